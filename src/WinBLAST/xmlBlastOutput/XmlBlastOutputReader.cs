@@ -21,8 +21,6 @@ namespace WinBLAST.xmlBlastOutput
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.DtdProcessing = DtdProcessing.Ignore;
 			settings.XmlResolver = null;
-			settings.IgnoreWhitespace = true;
-			settings.IgnoreComments = true;
 
 			BlastOutput blastOutput = new BlastOutput();
 			String element = null;
