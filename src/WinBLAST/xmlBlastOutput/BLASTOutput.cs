@@ -877,9 +877,9 @@ namespace WinBLAST.xmlBlastOutput
 
             // Each iteration is followed by a newline, because BlastIteration.ToString ends after
             // the message with no separator.
-            IEnumerator enuRef = m_blastIterations.GetEnumerator();
-            while( enuRef.MoveNext() ) {
-                ifoStr += enuRef.Current + "\n";
+            IEnumerator iterationEnum = m_blastIterations.GetEnumerator();
+            while( iterationEnum.MoveNext() ) {
+                ifoStr += iterationEnum.Current + "\n";
             }
 
             // Unlike the iteration, the report-level statistics are skipped entirely when never
